@@ -1,0 +1,10 @@
+namespace Plugin.App.Models
+{
+    public class PluginExtensionConfig
+    {
+        /// <summary>
+        /// Адрес веб сервера
+        /// </summary>
+        public string IikoWebServer { get; set; }
+    }
+}
