@@ -4,6 +4,15 @@ namespace Plugin.App.Models
 {
     public struct EntityPluginViewEvent<T> where T : class
     {
+        public EntityPluginViewEvent(T entity, OrderViewState state, DeliveryCancelCauseDto cancelCause = null, double height = 0d, string comment = null)
+        {
+            Entity = entity;
+            State = state;
+            CancelCause = cancelCause;
+            Height = height;
+            Comment = comment;
+        }
+
         public T Entity { get; }
 
         public OrderViewState State { get; }

@@ -186,7 +186,8 @@ namespace Plugin
 
         /// <summary>
         /// Start order: widgets, then the cancellation-cause list is loaded, then orders, and
-        /// finally the notification expiry pipeline; the subscription argument is not used here.
+        /// finally the notification expiry pipeline; the host's settings button lives as long as
+        /// the subscription.
         /// </summary>
         public void Run(IContainer container, System.Reactive.Disposables.CompositeDisposable subscription)
         {
@@ -194,6 +195,8 @@ namespace Plugin
             container.Resolve<ICauseService>().Start();
             container.Resolve<IOrderService>().Start();
             container.Resolve<INotificationService>().Start();
+            subscription.Add(container.Resolve<Resto.Front.Api.IPluginIntegrationService>()
+                .AddButton(GeneralConstantsService.PluginName, container.Resolve<IViewService>().ShowConfiguration));
         }
 
         /// <summary>

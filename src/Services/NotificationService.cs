@@ -155,9 +155,9 @@ namespace Plugin.App.Services
         /// <inheritdoc/>
         public IObservable<IChangeSet<NotificationDto, Guid>> NotificationListConnect()
         {
-            // includeInitialState makes a late subscriber receive every notification already
-            // listed before it gets later changes.
-            return _notificationList.Connect(includeInitialState: true);
+            // Connect makes a late subscriber receive every notification already listed before it
+            // gets later changes.
+            return _notificationList.Connect();
         }
 
         /// <inheritdoc/>

@@ -16,8 +16,6 @@ using Resto.Front.Api.Data.Common;
 using Resto.Front.Api.Data.Orders;
 using Resto.Front.Api.Editors;
 using Resto.Front.Api.Exceptions;
-using Resto.Front.Api.Extensions;
-using Plugin.App.Wpf.Helper;
 using Serilog;
 using DynamicData;
 using LazyCache;

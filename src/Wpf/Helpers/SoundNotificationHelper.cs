@@ -6,7 +6,7 @@ namespace Plugin.App.Wpf.Helpers
 {
     public static class SoundNotificationHelper
     {
-        private static readonly string SoundFolderPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) ?? string.Empty, "App\\Wpf\\Resource\\Sound");
+        private static readonly string SoundFolderPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) ?? string.Empty, "App\\Wpf\\Resources\\Sound");
         
         private static readonly SoundPlayer Player = new();
 

@@ -93,6 +93,15 @@ namespace Plugin.App.Wpf.Resources.Localization {
         }
         
         /// <summary>
+        ///   Ищет локализованную строку, похожую на Отказ клиента.
+        /// </summary>
+        public static string ClientReject {
+            get {
+                return ResourceManager.GetString("ClientReject", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Ищет локализованную строку, похожую на СВЕРНУТЬ.
         /// </summary>
         public static string Collapse {

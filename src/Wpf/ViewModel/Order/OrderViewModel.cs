@@ -176,7 +176,7 @@ namespace Plugin.App.Wpf.ViewModel.Order
                 TimeTransfer = OrderModel.TimeTransfer;
                 IsOwnDelivery = OrderModel.IsOwnDelivery;
                 
-                RxPluginEventHelper.ChangeOrderStatus(DeliveryOrder.Id, OrderListEventType.Add, Status);
+                RxPluginEventHelper.ChangeOrderStatus(DeliveryOrder.Id, OrderListEventType.Create, Status);
             });
 
             if (Status != DeliveryOrderStatus.Overdue)

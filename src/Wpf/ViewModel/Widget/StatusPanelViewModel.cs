@@ -14,8 +14,6 @@ using Plugin.App.Enums;
 using Plugin.App.Helpers;
 using Plugin.App.Models;
 using Plugin.App.Wpf.Helpers;
-using Plugin.App.Wpf.Models;
-using Plugin.App.Wpf.Managers;
 using Plugin.Sdk.Wpf.Views;
 using System.Windows.Threading;
 

@@ -12,6 +12,7 @@ using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Resto.Front.Api;
 using Resto.Front.Api.Data.Orders;
+using INotificationService = Plugin.App.Interfaces.INotificationService;
 using Serilog;
 using Splat;
 using System;

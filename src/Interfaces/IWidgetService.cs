@@ -1,0 +1,9 @@
+namespace Plugin.App.Interfaces
+{
+    public interface IWidgetService
+    {
+        void Start();
+
+        void Stop();
+    }
+}
