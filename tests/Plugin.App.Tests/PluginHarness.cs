@@ -7,7 +7,7 @@ using MessageBusClient;
 using MessageBusClient.Enums;
 using MessageBusClient.Models;
 using Plugin;
-using Plugin.App.Models.MQModel;
+using Terminal = Plugin.App.Models.MQModel.Terminal;
 using Plugin.App.Services;
 using Plugin.Sdk.Extensions.Builder;
 using Plugin.Sdk.Extensions.Container;
