@@ -152,8 +152,6 @@ namespace Resto.Front.Api.Host
             Announce(order, EntityEventType.Created);
         }
 
-        public void UpdateOrder(DeliveryOrder order) => Announce(order, EntityEventType.Updated);
-
         public void AddCancelCause(DeliveryCancelCause cause)
         {
             CancelCauses.Add(cause);
