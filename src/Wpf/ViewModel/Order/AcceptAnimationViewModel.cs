@@ -1,11 +1,6 @@
-using System;
-using System.Reactive.Disposables;
-using System.Reactive.Linq;
 using Plugin.App.Interfaces;
 using Plugin.App.Models;
 using Resto.Front.Api.Data.Orders;
-using Serilog;
-using Splat;
 
 namespace Plugin.App.Wpf.ViewModel.Order
 {
@@ -17,19 +12,7 @@ namespace Plugin.App.Wpf.ViewModel.Order
         public AcceptAnimationViewModel(IOrderService orderService, EntityPluginViewEvent<IDeliveryOrder> viewEvent)
             : base(orderService, viewEvent)
         {
-            Observable.Timer(TimeSpan.FromSeconds(2))
-                .Subscribe(_ =>
-                {
-                    try
-                    {
-                        OrderService.ConfirmOrder(DeliveryOrder.Id);
-                    }
-                    catch (Exception ex)
-                    {
-                        Locator.Current.GetService<ILogger>()?.Error(ex, "Order {Number} is not confirmed", DeliveryOrder.Number);
-                    }
-                })
-                .DisposeWith(Disposable);
+            AfterAnimation(() => OrderService.ConfirmOrder(DeliveryOrder.Id));
         }
     }
 }

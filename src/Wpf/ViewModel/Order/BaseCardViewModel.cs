@@ -1,10 +1,13 @@
 using System;
 using System.Reactive.Disposables;
+using System.Reactive.Linq;
 using Plugin.App.Interfaces;
 using Plugin.App.Models;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using Resto.Front.Api.Data.Orders;
+using Serilog;
+using Splat;
 
 namespace Plugin.App.Wpf.ViewModel.Order
 {
@@ -34,6 +37,26 @@ namespace Plugin.App.Wpf.ViewModel.Order
             DeliveryOrder = viewEvent.Entity;
             Height = viewEvent.Height;
             OrderModel = orderService.GetOrderModel(DeliveryOrder.Id);
+        }
+
+        /// <summary>
+        /// Runs the card's operation once its animation has played; a failure is logged.
+        /// </summary>
+        protected void AfterAnimation(Action operation)
+        {
+            Observable.Timer(TimeSpan.FromSeconds(2))
+                .Subscribe(_ =>
+                {
+                    try
+                    {
+                        operation();
+                    }
+                    catch (Exception ex)
+                    {
+                        Locator.Current.GetService<ILogger>()?.Error(ex, "Order {Number}: {ExMessage}", DeliveryOrder.Number, ex.Message);
+                    }
+                })
+                .DisposeWith(Disposable);
         }
 
         public void Dispose()
