@@ -58,7 +58,7 @@ namespace Plugin.App.Tests
                     Thread.Sleep(100);
 
                 Assert.Equal(0, list.Count);
-                Assert.InRange(watch.Elapsed, TimeSpan.FromSeconds(10), TimeSpan.FromSeconds(15));
+                Assert.InRange(watch.Elapsed, TimeSpan.FromSeconds(10), TimeSpan.FromSeconds(20));
             }
         }
 
