@@ -176,13 +176,15 @@ namespace Plugin.App.Services
         /// <inheritdoc/>
         public void Stop()
         {
-            // Ends the list that CauseListConnect subscribers observe.
+            // Ends the host subscription and the list that CauseListConnect subscribers observe.
+            _disposable.Dispose();
             _cancelCauses.Dispose();
         }
 
         /// <inheritdoc/>
         public void Dispose()
         {
+            _disposable.Dispose();
             _cancelCauses?.Dispose();
         }
     }

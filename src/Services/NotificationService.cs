@@ -222,7 +222,8 @@ namespace Plugin.App.Services
 
                         _logger?.Information("Notification {0} life cycle is die", e.Id);
                     }
-                });
+                })
+                .DisposeWith(_disposable);
 
             _logger?.Information("Notification service is started");
         }
@@ -230,7 +231,7 @@ namespace Plugin.App.Services
         /// <inheritdoc/>
         public void Stop()
         {
-            _disposable?.Dispose();
+            _disposable?.Clear();
         }
     }
 }

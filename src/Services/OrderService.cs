@@ -80,7 +80,8 @@ namespace Plugin.App.Services
                     }
 
                     Stop();
-                });
+                })
+                .DisposeWith(_disposable);
         }
 
 
@@ -122,7 +123,8 @@ namespace Plugin.App.Services
                         return eventArgs.EventType == EntityEventType.Created &&
                                _orderStatus.Contains(eventArgs.Entity.Status);
                     })
-                    .Throttle(TimeSpan.FromMilliseconds(500))
+                    .GroupBy(eventArgs => eventArgs.Entity.Id)
+                    .SelectMany(orderEvents => orderEvents.Throttle(TimeSpan.FromMilliseconds(500)))
                     .Subscribe((eventArgs) =>
                     {
                         _orderList.AddOrUpdate(_operationService.GetDeliveryOrderById(eventArgs.Entity.Id));
@@ -136,7 +138,8 @@ namespace Plugin.App.Services
                 _subscrubeDeleteOrder = _notificationService.DeliveryOrderChanged
                     .Where(eventArgs => !_orderStatus.Contains(eventArgs.Entity.Status) ||
                                         eventArgs.Entity.Items.Any(i => !_itemStatus.Contains(i.Status)))
-                    .Throttle(TimeSpan.FromMilliseconds(500))
+                    .GroupBy(eventArgs => eventArgs.Entity.Id)
+                    .SelectMany(orderEvents => orderEvents.Throttle(TimeSpan.FromMilliseconds(500)))
                     .Subscribe((eventArgs) => { _orderList.RemoveKey(eventArgs.Entity.Id); });
             }
 
@@ -217,7 +220,7 @@ namespace Plugin.App.Services
                                 throw new ArgumentException(
                                     $"Failed to get cancellation reason for order #{order.Number}", "cause");
                     if (string.IsNullOrEmpty(comment))
-                        comment = comment ?? "unknown cause comment";
+                        comment = "unknown cause comment";
 
                     var printedItems = toCancelOrder.Items.Where(q => q.PrintTime.HasValue && !q.Deleted).ToList();
                     if (printedItems.Count > 0)
@@ -249,14 +252,19 @@ namespace Plugin.App.Services
                     _logger?.Information(
                         "order {OrderNumber} is cancel, cause: {Name}, detail: {CancelCauseComment}",
                         order.Number, cause.Name, comment);
-
+                    _orderList.Remove(order);
+                    RxPluginEventHelper.ChangeOrderStatus(order.Id, OrderListEventType.Remove, DeliveryOrderStatus.New);
                 }
                 catch (ConstraintViolationException ex)
                 {
+                    _notificationPluginService.SendNotification("Failed",
+                        $"Error canceling order: {order.Number}, see plugin logs", null, NotificationLevel.Warning);
                     _logger?.Error(ex, "Error canceling order {Order}", order.Number);
                 }
                 catch (CannotCancelNotNewDeliveryException ex)
                 {
+                    _notificationPluginService.SendNotification("Failed",
+                        $"Error canceling order: {order.Number}, see plugin logs", null, NotificationLevel.Warning);
                     _logger?.Error(ex, "Error canceling order {Order}", order.Number);
                 }
                 catch (CannotUseInactiveEntityException)
@@ -274,8 +282,6 @@ namespace Plugin.App.Services
                     _logger?.Error(ex, "Error canceling order: {ExMessage}", ex.Message);
                 }
             });
-            _orderList.Remove(order);
-            RxPluginEventHelper.ChangeOrderStatus(order.Id, OrderListEventType.Remove, DeliveryOrderStatus.New);
         }
 
         public void AddStopList(List<OrderDishDto> positionToStopList)

@@ -106,6 +106,8 @@ namespace Plugin.App.Services
                 return;
             }
 
+            if (isActivated) return;
+
             System.Windows.Application.Current?.Dispatcher.Invoke(() => 
             {
                 System.Windows.Application.Current.Windows.Cast<System.Windows.Window>()
@@ -143,6 +145,7 @@ namespace Plugin.App.Services
         {
             Stop();
             _disposable?.Dispose();
+            GC.SuppressFinalize(this);
         }
 
         #endregion

@@ -45,6 +45,11 @@ namespace Plugin.App.Tests
                 harness.Host.AddCancelCause(new DeliveryCancelCause { Name = "No courier" });
                 Assert.Contains(causes.Items, c => c.Name == "No courier");
                 Assert.Equal(5, causes.Count);
+
+                harness.Stop();
+                var afterStop = new DeliveryCancelCause { Name = "After stop" };
+                harness.Host.AddCancelCause(afterStop);
+                Assert.NotEqual(afterStop.Id, service.GetCancelCause("After stop").Id);
             }
         }
 

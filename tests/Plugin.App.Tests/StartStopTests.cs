@@ -1,10 +1,14 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using DynamicData;
 using Plugin.App.Interfaces;
 using Plugin.App.Services;
 using Resto.Front.Api.Host;
 using Autofac;
 using Xunit;
+using Terminal = Plugin.App.Models.MQModel.Terminal;
 
 namespace Plugin.App.Tests
 {
@@ -35,6 +39,26 @@ namespace Plugin.App.Tests
 
                 Assert.Equal(false, harness.Registrations.Last().IsStarted);
             }
+        }
+
+        [Fact]
+        public void DisposedPluginIsNotUnregisteredAgainByTheFinalizer()
+        {
+            var registrations = RunAndDispose();
+            var count = registrations.Count;
+
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+
+            Assert.Equal(count, registrations.Count);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static List<Terminal> RunAndDispose()
+        {
+            var harness = new PluginHarness();
+            harness.Dispose();
+            return harness.Registrations;
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Plugin.App.Wpf.Helpers
             base.OnInitialized(e);
             Loaded += (_, _) =>
             {
-                if (!string.IsNullOrWhiteSpace(Text) && CountChar != 0 && Text.Length >= CountChar)
+                if (!string.IsNullOrWhiteSpace(Text) && CountChar != 0 && Text.Length > CountChar)
                 {
                     Text = Text[..CountChar] + "...";
                 }

@@ -37,7 +37,7 @@ namespace Plugin.App.Wpf.Helpers.Behaviors
 
         void Update()
         {
-            if (Status.HasValue && TimeTransfer.HasValue)
+            if (AssociatedObject != null && Status.HasValue && TimeTransfer.HasValue)
             {
                 if (Status == DeliveryOrderStatus.New)
                 {

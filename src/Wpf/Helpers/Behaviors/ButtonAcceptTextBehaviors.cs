@@ -33,7 +33,7 @@ namespace Plugin.App.Wpf.Helpers.Behaviors
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
             base.OnPropertyChanged(e);
-            if (e.Property == TimeTransferProperty && e.NewValue != null)
+            if (e.Property == TimeTransferProperty && e.NewValue != null && AssociatedObject != null)
             {
                 AssociatedObject.Text = GetTextElement(TimeTransfer);
             }

@@ -44,7 +44,7 @@ namespace Plugin.App.Wpf.Helpers.Behaviors
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
             base.OnPropertyChanged(e);
-            if (e.Property == TimeTransferProperty && e.NewValue != null)
+            if (e.Property == TimeTransferProperty && e.NewValue != null && AssociatedObject != null)
             {
                 AssociatedObject.Text = TimeTransfer == null
                     ? ExpectedTime?.ToString("HH:mm")

@@ -30,7 +30,7 @@ namespace Plugin.App.Wpf.Helpers.Behaviors
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
             base.OnPropertyChanged(e);
-            if (e.Property == OrderStatusProperty && (DeliveryOrderStatus)e.NewValue != OrderStatus)
+            if (e.Property == OrderStatusProperty && AssociatedObject != null && (DeliveryOrderStatus)e.NewValue != (DeliveryOrderStatus)e.OldValue)
             {
                 UpdateControl((DeliveryOrderStatus)e.NewValue);
             }

@@ -174,6 +174,7 @@ namespace Plugin.App.Wpf.ViewModel.Order
                 StepTimeTransfer = OrderModel.StepTimeTransfer;
                 Status = OrderModel.Status;
                 TimeTransfer = OrderModel.TimeTransfer;
+                _canExecute.OnNext(TimeTransfer != TimeSpan.Zero);
                 IsOwnDelivery = OrderModel.IsOwnDelivery;
                 
                 RxPluginEventHelper.ChangeOrderStatus(DeliveryOrder.Id, OrderListEventType.Create, Status);
@@ -221,7 +222,8 @@ namespace Plugin.App.Wpf.ViewModel.Order
 
                             });
                         }
-                    });
+                    })
+                    .DisposeWith(Disposable);
                 
                 this
                     .WhenAnyValue(x => x.Status)

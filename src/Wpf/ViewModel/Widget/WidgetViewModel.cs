@@ -284,7 +284,7 @@ namespace Plugin.App.Wpf.ViewModel.Widget
 
                     OrderList.Replace(orderDto, new OrderDto
                     {
-                        State = OrderViewState.NoDishCause,
+                        State = OrderViewState.CauseComment,
                         Order = orderDto.Order,
                         OrderId = orderDto.OrderId,
                         OrderVM = new CauseCommentViewModel(_orderService, viewEvent)
@@ -328,20 +328,27 @@ namespace Plugin.App.Wpf.ViewModel.Widget
         {
             _dispatcher.Invoke(() =>
             {
-                var orderDto = OrderList.FirstOrDefault(q => q.OrderId == viewEvent.Entity.Id) ?? throw new NullReferenceException($"Not found order {viewEvent.Entity.Number} from orders list");
-                
-                if (orderDto.State == OrderViewState.CancelCard || orderDto.State == OrderViewState.ConfirmCard)
+                try
                 {
-                    return;
-                }
+                    var orderDto = OrderList.FirstOrDefault(q => q.OrderId == viewEvent.Entity.Id) ?? throw new NullReferenceException($"Not found order {viewEvent.Entity.Number} from orders list");
 
-                OrderList.Replace(orderDto, new OrderDto
+                    if (orderDto.State == OrderViewState.CancelCard || orderDto.State == OrderViewState.ConfirmCard)
+                    {
+                        return;
+                    }
+
+                    OrderList.Replace(orderDto, new OrderDto
+                    {
+                        State = OrderViewState.Information,
+                        Order = orderDto.Order,
+                        OrderId = orderDto.OrderId,
+                        OrderVM = new DocumentationLinkViewModel(_orderService, viewEvent)
+                    });
+                }
+                catch (Exception ex)
                 {
-                    State = OrderViewState.Information,
-                    Order = orderDto.Order,
-                    OrderId = orderDto.OrderId,
-                    OrderVM = new DocumentationLinkViewModel(_orderService, viewEvent)
-                });
+                    _logger?.Error(ex, ex.Message);
+                }
             });
         } 
 
