@@ -53,7 +53,7 @@ namespace Plugin.App.Services
         /// it.
         /// </summary>
         public ISubject<NotificationDto> NotificationEvent { get; set; } = new Subject<NotificationDto>();
-        private readonly IDictionary<SoundType, string> _playSoundPathes;
+        private readonly IDictionary<SoundType, string> _playSoundPaths;
         /// <summary>
         /// Keyed by Id; since every DTO gets a new Guid, AddOrUpdate always adds and never
         /// replaces.
@@ -76,7 +76,6 @@ namespace Plugin.App.Services
         {
 
             _logger = logger;
-            var _pubSub = pubSub;
             _player = new SoundPlayer();
 
 
@@ -103,7 +102,7 @@ namespace Plugin.App.Services
 
             // Files are only checked when played; a missing one fails inside Play and is logged
             // there.
-            _playSoundPathes = new Dictionary<SoundType, string>
+            _playSoundPaths = new Dictionary<SoundType, string>
             {
                 [SoundType.New] = Path.Combine(soundPath, @"New.wav"),
                 [SoundType.Pending] = Path.Combine(soundPath, @"Pending.wav"),
@@ -117,7 +116,7 @@ namespace Plugin.App.Services
             var queue = $"terminal.{terminal.Id}";
 
             // Подписка на получения сообщений внутри ресторана
-            _pubSub.Subscribe<NotificationMessage>
+            pubSub.Subscribe<NotificationMessage>
             (
                 sp =>
                 {
@@ -133,7 +132,7 @@ namespace Plugin.App.Services
                 TerminalMessageHandler);
 
             // Подписка на получения сообщений на организацию
-            _pubSub.Subscribe<NotificationMessage>
+            pubSub.Subscribe<NotificationMessage>
             (
                 sp =>
                 {
@@ -193,12 +192,12 @@ namespace Plugin.App.Services
                     // Play loads the file and plays it asynchronously, so the call returns at
                     // once; load failures such as a missing file are thrown here and logged as a
                     // warning instead of propagating.
-                    _player.SoundLocation = _playSoundPathes[type];
+                    _player.SoundLocation = _playSoundPaths[type];
                     _player.Play();
                 }
                 catch (Exception ex)
                 {
-                    _logger.Warning(ex, "Sound {Sound} crashed while playing {ExMessage}", _playSoundPathes[type], ex.Message);
+                    _logger.Warning(ex, "Sound {Sound} crashed while playing {ExMessage}", _playSoundPaths[type], ex.Message);
                 }
             }
         }
