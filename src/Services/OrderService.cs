@@ -40,8 +40,8 @@ namespace Plugin.App.Services
         private PluginConfiguration _configuration;
         private bool _navigateToOrderChanged;
         private bool ServiceIsStarted { get; set; }
-        private IDisposable _subscrubeNewOrder;
-        private IDisposable _subscrubeDeleteOrder;
+        private IDisposable _subscribeNewOrder;
+        private IDisposable _subscribeDeleteOrder;
 
         public OrderService(ILogger logger, IAppCache cache,
             ICredentials credentials,
@@ -115,9 +115,9 @@ namespace Plugin.App.Services
         public void Start()
         {
             if (!Initialize() || ServiceIsStarted) return;
-            if (_subscrubeNewOrder == null)
+            if (_subscribeNewOrder == null)
             {
-                _subscrubeNewOrder = _notificationService.DeliveryOrderChanged
+                _subscribeNewOrder = _notificationService.DeliveryOrderChanged
                     .Where(eventArgs =>
                     {
                         return eventArgs.EventType == EntityEventType.Created &&
@@ -132,10 +132,10 @@ namespace Plugin.App.Services
                     });
             }
 
-            _logger?.Information("Subscribe {0}", nameof(_subscrubeNewOrder));
-            if (_subscrubeDeleteOrder == null)
+            _logger?.Information("Subscribe {0}", nameof(_subscribeNewOrder));
+            if (_subscribeDeleteOrder == null)
             {
-                _subscrubeDeleteOrder = _notificationService.DeliveryOrderChanged
+                _subscribeDeleteOrder = _notificationService.DeliveryOrderChanged
                     .Where(eventArgs => !_orderStatus.Contains(eventArgs.Entity.Status) ||
                                         eventArgs.Entity.Items.Any(i => !_itemStatus.Contains(i.Status)))
                     .GroupBy(eventArgs => eventArgs.Entity.Id)
@@ -143,16 +143,16 @@ namespace Plugin.App.Services
                     .Subscribe((eventArgs) => { _orderList.RemoveKey(eventArgs.Entity.Id); });
             }
 
-            _logger?.Information("Subscribe {0}", nameof(_subscrubeDeleteOrder));
+            _logger?.Information("Subscribe {0}", nameof(_subscribeDeleteOrder));
             ServiceIsStarted = true;
         }
 
         public void Stop()
         {
-            _subscrubeDeleteOrder?.Dispose();
-            _subscrubeDeleteOrder = null;
-            _subscrubeNewOrder?.Dispose();
-            _subscrubeNewOrder = null;
+            _subscribeDeleteOrder?.Dispose();
+            _subscribeDeleteOrder = null;
+            _subscribeNewOrder?.Dispose();
+            _subscribeNewOrder = null;
             _orderList.Clear();
             ServiceIsStarted = false;
         }
