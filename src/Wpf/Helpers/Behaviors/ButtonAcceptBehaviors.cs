@@ -19,14 +19,14 @@ namespace Plugin.App.Wpf.Helpers.Behaviors
             set { SetValue(StatusProperty, value);}  
         }
 
-        public static readonly DependencyProperty TransferTimeProperty = DependencyProperty.Register(
+        public static readonly DependencyProperty TimeTransferProperty = DependencyProperty.Register(
             "TimeTransfer", typeof(TimeSpan), typeof(ButtonAcceptBehaviors),
             new PropertyMetadata(default(TimeSpan)));
 
         public TimeSpan? TimeTransfer
         {
-            get { return (TimeSpan)GetValue(TransferTimeProperty); }
-            set { SetValue(TransferTimeProperty, value); }
+            get { return (TimeSpan)GetValue(TimeTransferProperty); }
+            set { SetValue(TimeTransferProperty, value); }
         }
 
         protected override void OnAttached()
