@@ -77,9 +77,9 @@ namespace Plugin.App.Wpf.Resources.Localization {
         /// <summary>
         ///   Ищет локализованную строку, похожую на Доставка Клуб.
         /// </summary>
-        public static string PelreFen {
+        public static string DeliveryClub {
             get {
-                return ResourceManager.GetString("PelreFen", resourceCulture);
+                return ResourceManager.GetString("DeliveryClub", resourceCulture);
             }
         }
         
