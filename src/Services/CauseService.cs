@@ -27,7 +27,7 @@ namespace Plugin.App.Services
     {
         private readonly IOperationService _operationService;
         private readonly Resto.Front.Api.INotificationService _notificationService;
-        private readonly System.Reactive.Disposables.CompositeDisposable _disposable = new System.Reactive.Disposables.CompositeDisposable();
+        private readonly CompositeDisposable _disposable = new CompositeDisposable();
         /// <summary>
         /// Every entry has a non-null Name: real causes are filtered on it and virtual ones take
         /// resource text or the caller's name, so the ToLower calls below are safe to make.
