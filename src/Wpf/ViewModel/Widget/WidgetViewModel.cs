@@ -117,10 +117,10 @@ namespace Plugin.App.Wpf.ViewModel.Widget
                          if (changedValue.Reason == ChangeReason.Remove)
                          {
 
-                             var res = OrderList.FirstOrDefault(q => q.OrderId == changedValue.Key);
-                             (res.OrderVM as BaseCardViewModel)?.Dispose();
+                             var orderDto = OrderList.FirstOrDefault(q => q.OrderId == changedValue.Key);
+                             (orderDto.OrderVM as BaseCardViewModel)?.Dispose();
 
-                             OrderList.Remove(res);
+                             OrderList.Remove(orderDto);
                          }
                      }
                  })
