@@ -33,7 +33,7 @@ namespace Plugin.App.Wpf.ViewModel.Order
         private readonly ISubject<bool> _canExecute = new Subject<bool>();
 
         [Reactive] 
-        private IDisposable _durationTimer { get; set; }
+        private IDisposable DurationTimer { get; set; }
         
         [Reactive]
         public DeliveryOrderStatus Status { get; set; }
@@ -182,7 +182,7 @@ namespace Plugin.App.Wpf.ViewModel.Order
 
             if (Status != DeliveryOrderStatus.Overdue)
             {
-                _durationTimer = Observable
+                DurationTimer = Observable
                     .Interval(TimeSpan.FromSeconds(10))
                     .Subscribe(_ =>
                     {
@@ -230,7 +230,7 @@ namespace Plugin.App.Wpf.ViewModel.Order
                     .Where(q => q == DeliveryOrderStatus.Overdue)
                     .Subscribe(status =>
                     {
-                        _durationTimer?.Dispose();
+                        DurationTimer?.Dispose();
                     }).DisposeWith(Disposable);
             }
         }
